@@ -14,8 +14,8 @@ public class AdsManagerKG : MonoBehaviour {
 	//make public static boolean to track if video is available
 	public static bool rewardedVideoAvailability = false;
 	/// <summary>
-	/// rewardedVideoCallBackReturned becomes true when a network reports a rewarded result; nothing
-	/// in this class resets it to false.
+	/// rewardedVideoCallBackReturned becomes true when a network reports a rewarded result; the
+	/// pollers in MainMenu and GameOVer reset it to false when they handle that result.
 	/// </summary>
 	public static bool rewardedVideoCompleted = false;
 	public static bool rewardedVideoCallBackReturned = false;
@@ -55,7 +55,7 @@ public class AdsManagerKG : MonoBehaviour {
 		//Fetch Static Interstitial
 		FetchStaticInterstitial();
 
-		rewardedVideoAdmob.OnAdRewarded+=AdmobRewardedVideoFinished;
+		RewardBasedVideoAd.Instance.OnAdRewarded+=AdmobRewardedVideoFinished;
 
 	}
 	

@@ -98,7 +98,7 @@ public class GameOVer : MonoBehaviour
             }
             else if (GameConstantLocal.gameMode == "AdventureMode")
             {
-                if (GameConstantLocal.LevelId == 16)
+                if (GameConstantLocal.LevelId == 40)
                 {
                     AllLevelsCleared.SetActive(true);
                 }
@@ -140,6 +140,7 @@ public class GameOVer : MonoBehaviour
         // main thread.
         if (AdsManagerKG.rewardedVideoCallBackReturned)
         {
+            AdsManagerKG.rewardedVideoCallBackReturned = false;
             RewardedVideoStatus(AdsManagerKG.rewardedVideoCompleted);
             AdsManagerKG.rewardedVideoCompleted = false;
         }
@@ -203,12 +204,21 @@ public class GameOVer : MonoBehaviour
             {
                 PlayerPrefs.SetInt("NormanStars" + (GameConstantLocal.LevelId - 1), starsEarned);
             }
+            // Progress unlocks level selection's buttons up to the level cleared.
+            if (PlayerPrefs.GetInt("NormalLevel") < GameConstantLocal.LevelId)
+            {
+                PlayerPrefs.SetInt("NormalLevel", GameConstantLocal.LevelId);
+            }
         }
         else if (GameConstantLocal.gameMode == "AdventureMode")
         {
             if (PlayerPrefs.GetInt("AdventureStars" + (GameConstantLocal.LevelId - 25)) < starsEarned)
             {
                 PlayerPrefs.SetInt("AdventureStars" + (GameConstantLocal.LevelId - 25), starsEarned);
+            }
+            if (PlayerPrefs.GetInt("AdventureLevel") < GameConstantLocal.LevelId - 24)
+            {
+                PlayerPrefs.SetInt("AdventureLevel", GameConstantLocal.LevelId - 24);
             }
         }
 

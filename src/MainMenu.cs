@@ -78,6 +78,7 @@ public class MainMenu : MonoBehaviour {
 
 		if (AdsManagerKG.rewardedVideoCallBackReturned) 
 		{
+			AdsManagerKG.rewardedVideoCallBackReturned = false;
 			RewardedVideoStatus (AdsManagerKG.rewardedVideoCompleted);
 			AdsManagerKG.rewardedVideoCompleted = false;
 		}
