@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using CnControls;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -16,6 +17,8 @@ using Xunit;
 /// </summary>
 public abstract class Scenes
 {
+	/// <summary>The game's static state as the program starts.</summary>
+	static readonly (FieldInfo, object)[] statics = new[] { typeof (GameConstantLocal), typeof (AdsManagerKG) }.SelectMany (t => t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)).Select (f => (f, f.GetValue (null))).ToArray ();
 	readonly StringWriter log = new StringWriter ();
 
 	protected Scenes ()
@@ -31,8 +34,8 @@ public abstract class Scenes
 		CnInputManager.axes.Clear ();
 		AdRequest.fill = false;
 		Advertisement.isInitialized = false;
-		typeof (GameConstantLocal).TypeInitializer.Invoke (null, null);
-		typeof (AdsManagerKG).TypeInitializer.Invoke (null, null);
+		foreach (var (field, value) in statics)
+			field.SetValue (null, value);
 	}
 
 	protected static void Do (params string[] lines) => Array.ForEach (lines, Game.Do);
