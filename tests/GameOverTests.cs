@@ -195,6 +195,7 @@ public class GameOverTests : Scenes
 		Assert.Equal (cash + 2500, Pref ("CurrentCash"));
 		Assert.Equal ("You Have Successfully Earned: 2500 Coins.", Text ("reward/panel/message"));
 		Assert.Equal (1, Count ("Rewarded Video / Complete / From Game Over / 4"));
+		Assert.DoesNotContain ("Incomplete", Log);
 		Do ("click CloseReward");
 		Assert.False (Shown ("reward"));
 		Assert.False (Shown ("rewardedVideoButton"));

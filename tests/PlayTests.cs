@@ -57,7 +57,9 @@ public class PlayTests : Scenes
 		Assert.True (Shown ("Cars/Car0"));
 
 		PlayerPrefs.SetInt ("CurrentCash", 20000);
-		Do ("click Unlock", "click ConfirmPurchase");
+		Do ("click Unlock");
+		Assert.True (Shown ("yesButton") && Shown ("noButton"));
+		Do ("click ConfirmPurchase");
 		Assert.Equal (0, Pref ("CurrentCash"));
 		Assert.Equal (1, Pref ("Green"));
 		Assert.Equal (Color.green, Get<ColorDetection> ().body_color[0].color);

@@ -33,6 +33,7 @@ public abstract class Scenes
 		PlayerPrefs.DeleteAll ();
 		CnInputManager.axes.Clear ();
 		AdRequest.fill = false;
+		typeof (RewardBasedVideoAd).GetField ("OnAdRewarded", BindingFlags.Instance | BindingFlags.NonPublic).SetValue (RewardBasedVideoAd.Instance, null);
 		Advertisement.isInitialized = false;
 		foreach (var (field, value) in statics)
 			field.SetValue (null, value);
