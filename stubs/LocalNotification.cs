@@ -5,5 +5,5 @@ using UnityEngine;
 
 public static class LocalNotification
 {
-	public static void SendRepeatingNotification (int id, long delay, long timeout, string title, string message, Color32 bgColor, bool sound = true, bool vibrate = true, bool lights = true, string bigIcon = "") => Console.WriteLine ($"Reminder {id} \"{title}\": {message}, every {delay} s");
+	public static void SendRepeatingNotification (int id, long delay, long timeout, string title, string message, Color32 bgColor, bool sound, bool vibrate, bool lights, string bigIcon) => Console.WriteLine ($"Reminder {id} \"{title}\": {message}, every {delay} s");
 }

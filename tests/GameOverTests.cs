@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
@@ -111,8 +110,7 @@ public class GameOverTests : Scenes
 	{
 		Levels ();
 		var selection = Get<LevelSelection> ();
-		var levels = typeof (LevelSelection).GetMethods (BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).OrderBy (m => m.MetadataToken).Take (40);
-		var chosen = levels.Select (level => {
+		var chosen = LevelButtons.Select (level => {
 			GameConstantLocal.parkingPosition = -1;
 			level.Invoke (selection, null);
 			return (GameConstantLocal.parkingPosition, Pref ("SelectedCar"));

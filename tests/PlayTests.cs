@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -29,7 +28,9 @@ public class PlayTests : Scenes
 		// Each command runs two frames, and the axes set before it stay.
 		Do ("stick Horizontal 1", "stick Vertical 2", "stick H 4", "stick V 8");
 		Assert.Equal (2 * (-0.8f) + 2 * (-0.8f + 1.6f) + 2 * (-0.8f + 1.6f + 3.2f) + 2 * (-0.8f + 1.6f + 3.2f - 6.4f), Obj ("spinWheel").transform.eulerAngles.z, 3);
+		var loading = Obj ("loadingScreen");
 		Do ("click Select");
+		Assert.True (loading.activeSelf);
 		Assert.False (car.activeSelf);
 		Assert.True (GameConstantLocal.showLocalAd);
 		Assert.Equal (4, Scene);
@@ -118,10 +119,9 @@ public class PlayTests : Scenes
 	{
 		Levels ();
 		var selection = Get<LevelSelection> ();
-		var levels = typeof (LevelSelection).GetMethods (BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).OrderBy (m => m.MetadataToken).Take (40).ToArray ();
 		for (int level = 1; level <= 40; level++) {
 			GameConstantLocal.spawnMovingCars = 7;
-			levels[level - 1].Invoke (selection, null);
+			LevelButtons[level - 1].Invoke (selection, null);
 			Assert.Equal (level, GameConstantLocal.LevelId);
 			Assert.Equal ((level - 1) % 5, Pref ("SelectedCar"));
 			Assert.Equal (level <= 12 ? 1 : level <= 18 ? 2 : level <= 24 ? 3 : 7, GameConstantLocal.spawnMovingCars);

@@ -72,6 +72,9 @@ public abstract class Scenes
 		Do ("enter checkpoint1", "enter checkpoint2", "enter checkpoint3");
 	}
 
+	/// <summary>LevelSelection's level buttons, One to Fourty.</summary>
+	protected static MethodInfo[] LevelButtons => typeof (LevelSelection).GetMethods (BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).OrderBy (m => m.MetadataToken).Take (40).ToArray ();
+
 	protected string Log => log.ToString ();
 	protected static int Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene ().buildIndex;
 	protected static GameObject Obj (string path)
