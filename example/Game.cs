@@ -218,7 +218,10 @@ public static class Game
 
 	static void GameOver ()
 	{
-		var gameOver = Add<GameOVer> ("GameOver");
+		var gameOver = Add<GameOVer> ("GameOver", g => {
+			foreach (string bonus in new[] { "winBonus", "carHealthBonus", "timeBonus", "total" })
+				Obj (bonus, Named ("missionScreen")).AddComponent<Text> ();
+		});
 		RewardPanel (gameOver.reward);
 		Children (gameOver.stars, 6, "star");
 	}

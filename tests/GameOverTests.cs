@@ -19,7 +19,7 @@ public class GameOverTests : Scenes
 		Assert.True (Shown ("stars/star5"));
 		Assert.Equal (1, Pref ("NormalLevel"));
 		// 89.25 seconds were left: 600 + level 1 * 2500, 4 lives * 50, 89 * 5.
-		Assert.Equal (new[] { "3100", "200", "445", "3745" }, new[] { "winBonus", "carHealthBonus", "timeBonus", "total" }.Select (Text));
+		Assert.Equal (new[] { "3100", "200", "445", "3745" }, new[] { "winBonus", "carHealthBonus", "timeBonus", "total" }.Select (bonus => Text ("missionScreen/" + bonus)));
 		Assert.Equal (5000 + 3745, Pref ("CurrentCash"));
 		Assert.Equal ("x 8745", Text ("currentCash"));
 		Assert.True (Shown ("missionScreen"));
