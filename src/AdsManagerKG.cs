@@ -94,7 +94,9 @@ public class AdsManagerKG : MonoBehaviour {
 	public static void FetchBanner()
 	{
 		
-		// Each call creates and loads a new top smart banner, replacing the stored reference.
+		// Each call destroys the previous banner, then creates and loads a new top smart banner.
+		if(bannerViewAdmob != null)
+			bannerViewAdmob.Destroy();
 		bannerViewAdmob = new BannerView(id_Banner_Admob, AdSize.SmartBanner, AdPosition.Top);
 		AdRequest request_banner = new AdRequest.Builder().Build();
 		bannerViewAdmob.LoadAd(request_banner);
@@ -141,7 +143,7 @@ public class AdsManagerKG : MonoBehaviour {
 		{
 		  staticInterstitialAdmob.Show(); 
 		}
-		else if(Advertisement.IsReady())
+		else if(Advertisement.IsReady(id_NormalVideoZone_UnityAd))
 		{
 			Advertisement.Show(id_NormalVideoZone_UnityAd);
 		}
@@ -242,6 +244,7 @@ public class AdsManagerKG : MonoBehaviour {
 		}
 		else if(Chartboost.hasRewardedVideo(CBLocation.HomeScreen))
 		{
+			Chartboost.didCompleteRewardedVideo -= ChartboostRewardedVideoFinished;
 			Chartboost.didCompleteRewardedVideo += ChartboostRewardedVideoFinished;
 			Chartboost.showRewardedVideo(CBLocation.HomeScreen);
 		}

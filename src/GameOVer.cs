@@ -156,7 +156,6 @@ public class GameOVer : MonoBehaviour
         {
             winBonusInt = 600 + (GameConstantLocal.LevelId - 24) * starReward;
         }
-        winBonusInt = 600 + GameConstantLocal.LevelId * starReward;
         // Example: LevelId 3 with starReward 2500 gives 600 + 3 * 2500 = 8100.
         winBonus.text = winBonusInt.ToString();
         carHealthBonusInt = GameConstantLocal.life * 50;
@@ -222,7 +221,7 @@ public class GameOVer : MonoBehaviour
             }
         }
 
-        for (int i = 0; i <= starsEarned; i++)
+        for (int i = 1; i <= starsEarned; i++)
         {
             stars.transform.GetChild(i + 2).gameObject.SetActive(true);
         }

@@ -24,6 +24,9 @@ public class OtherGames : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
+		// A saved index beyond a shorter list from an earlier build starts again at the first game.
+		if (PlayerPrefs.GetInt ("OtherGames") >= otherGamesData.Length)
+			PlayerPrefs.SetInt ("OtherGames", 0);
 		IconActivation ();
 	}
 

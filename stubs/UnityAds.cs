@@ -22,7 +22,6 @@ namespace UnityEngine.Advertisements
 			Console.WriteLine ("Unity Ads initialised: " + gameId);
 		}
 
-		public static bool IsReady () => false;
 		public static bool IsReady (string placementId) => false;
 		public static void Show (string placementId) { }
 		public static void Show (string placementId, ShowOptions showOptions) { }

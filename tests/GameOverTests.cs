@@ -61,7 +61,7 @@ public class GameOverTests : Scenes
 		GameConstantLocal.crashes = crashes;
 		Do ("enter checkpoint3");
 		Assert.Equal (System.Math.Max (2, stars), Pref ("NormanStars0"));
-		Assert.Equal (stars, new[] { 3, 4, 5 }.Count (i => Shown ("stars/star" + i)));
+		Assert.Equal (stars, new[] { 2, 3, 4, 5 }.Count (i => Shown ("stars/star" + i)));
 	}
 
 	[Theory]
@@ -82,6 +82,7 @@ public class GameOverTests : Scenes
 		Do ("click Select", "click TwentyFive", "enter checkpoint1", "enter checkpoint2", "enter checkpoint3");
 		Assert.Equal (1, Pref ("AdventureLevel"));
 		Assert.Equal (3, Pref ("AdventureStars0"));
+		Assert.Equal ("3100", Text ("missionScreen/winBonus"));
 		PlayerPrefs.SetInt ("AdventureLevel", 5);
 		Again ();
 		Assert.Equal (5, Pref ("AdventureLevel"));

@@ -46,9 +46,11 @@ public class MenuTests : Scenes
 	public void AdSdksAreSetUpOnceAndTheBannerAndInterstitialFetched ()
 	{
 		Menu ();
-		Assert.Equal (1, Count ("Unity Ads initialised: YOUR_UNITY_ADS_GAME_ID"));
 		Assert.Equal (1, Count ("AdColony configured: YOUR_ADCOLONY_APP_ID, zones YOUR_ADCOLONY_VIDEO_ZONE_ID, YOUR_ADCOLONY_REWARDED_ZONE_ID"));
-		Assert.Equal (1, Count ("AdMob banner requested"));
+		// Back to the splash: its Start runs again.
+		Do ("click LoadPreviousScene");
+		Assert.Equal (1, Count ("Unity Ads initialised: YOUR_UNITY_ADS_GAME_ID"));
+		Assert.Equal ((2, 1), (Count ("AdMob banner requested"), Count ("AdMob banner destroyed")));
 		Assert.Contains ("Chartboost interstitial requested at Home Screen", Log);
 		Assert.Contains ("AdMob banner shown", Log);
 	}
