@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The Facebook SDK's example menus, scene 8 (jobs 25 to 27).</summary>
+/// <summary>The Facebook SDK's example menus, scene 8.</summary>
 public class FacebookTests : Scenes
 {
 	[Fact]

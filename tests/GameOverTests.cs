@@ -3,7 +3,7 @@ using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The game-over screen (jobs 9, 10 and 20 to 24).</summary>
+/// <summary>The game-over screen.</summary>
 public class GameOverTests : Scenes
 {
 	static void Again (string button = "OnClickRestart") => Do ("click " + button, "enter checkpoint1", "enter checkpoint2", "enter checkpoint3");

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Splash, main menu, ads and the other-games button (jobs 1 to 11).</summary>
+/// <summary>Splash, main menu, ads and the other-games button.</summary>
 public class MenuTests : Scenes
 {
 	[Fact]

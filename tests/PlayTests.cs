@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Mode select, garage, paint shop, level selection and gameplay (jobs 12 to 19).</summary>
+/// <summary>Mode select, garage, paint shop, level selection and gameplay.</summary>
 public class PlayTests : Scenes
 {
 	[Theory]
