@@ -96,7 +96,7 @@ public class AdsManagerKG : MonoBehaviour {
 		
 		// Each call destroys the previous banner, then creates and loads a new top smart banner.
 		if(bannerViewAdmob != null)
-			bannerViewAdmob.Destroy();
+			DestroyBanner();
 		bannerViewAdmob = new BannerView(id_Banner_Admob, AdSize.SmartBanner, AdPosition.Top);
 		AdRequest request_banner = new AdRequest.Builder().Build();
 		bannerViewAdmob.LoadAd(request_banner);
